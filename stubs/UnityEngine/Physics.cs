@@ -1,6 +1,6 @@
 // Stand-in for Unity: colliders as axis-aligned boxes around their object's position, rays and
 // spheres cast against them, rigid bodies that drift and slow down, and a NavMeshAgent that walks
-// straight to its destination (no nav mesh). Engine.Frame moves them.
+// straight to its destination, up to its stopping distance (no nav mesh). Engine.Frame moves them.
 using System;
 using System.Linq;
 
@@ -140,6 +140,7 @@ namespace UnityEngine.AI
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
+        public float stoppingDistance;
         Vector3 target;
         bool hasPath;
 
@@ -158,8 +159,11 @@ namespace UnityEngine.AI
         internal void Walk(float deltaTime)
         {
             Vector3 way = destination - transform.position;
-            float step = speed * deltaTime;
-            transform.position = way.magnitude <= step ? destination : transform.position + way.normalized * step;
+            float step = Math.Min(speed * deltaTime, way.magnitude - stoppingDistance);
+            if (step > 0)
+            {
+                transform.position += way.normalized * step;
+            }
         }
     }
 }
