@@ -27,6 +27,7 @@ public class ComputerManager : MonoBehaviour
         if (daysLeft <= 0)
         {
             daysLeft = 30;
+            PlayerPrefs.SetInt("daysLeft", daysLeft);
         }
 
 
@@ -123,7 +124,7 @@ public class ComputerManager : MonoBehaviour
 
     public void UpdateCountryNews(GameObject country)
     {
-
+        country.transform.GetChild(2).GetComponent<Text>().text = FindObjectOfType<News>().GetNews((NewsTopics)Random.Range(0, 3));
     }
 
     public void Refix()

@@ -10,7 +10,7 @@ public class News : MonoBehaviour
     /// Returns a random line from the chosen list. An empty list throws, and an unhandled topic
     /// returns null.
     /// </summary>
-    string GetNews(NewsTopics topics)
+    internal string GetNews(NewsTopics topics)
     {
         switch (topics)
         {

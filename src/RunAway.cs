@@ -21,7 +21,6 @@ public class RunAway : MonoBehaviour
     {
         if (GameManager.instance.polititianEscaped && other.gameObject.CompareTag("RunAway"))
         {
-            // daysLeft defaults to 0 when missing, so this stores -1 and shows game over.
             PlayerPrefs.SetInt("daysLeft", PlayerPrefs.GetInt("daysLeft") - 1);
             if (PlayerPrefs.GetInt("daysLeft") <= 0)
             {
