@@ -1,5 +1,5 @@
 // Stand-in for Unity: the parts with no engine behind them here, kept plain. The Animator keeps its
-// values and no state carries a tag; sounds and particles only remember that they play; art is blank.
+// values and no state carries a tag; sounds only remember that they play; particles show nothing; art is blank.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -48,11 +48,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
         }
     }
 
