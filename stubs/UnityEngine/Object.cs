@@ -31,7 +31,7 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return Engine.components.OfType<T>().Where(c => (c as Component).gameObject.activeInHierarchy).ToArray();
+            return Engine.Active<Component>().OfType<T>().ToArray();
         }
 
         /// <summary>A destroyed object equals null, as in Unity.</summary>
