@@ -104,15 +104,16 @@ namespace UnityEngine
             float nearest = maxDistance;
             foreach (Collider c in Solid(layerMask))
             {
+                Vector3 min = c.Min, max = c.Max;
                 float enter = float.NegativeInfinity, leave = float.PositiveInfinity;
                 for (int i = 0; i < 3; i++)
                 {
                     if (MathF.Abs(d[i]) < 1e-6f)
                     {
-                        enter = origin[i] < c.Min[i] || origin[i] > c.Max[i] ? float.PositiveInfinity : enter;
+                        enter = origin[i] < min[i] || origin[i] > max[i] ? float.PositiveInfinity : enter;
                         continue;
                     }
-                    float a = (c.Min[i] - origin[i]) / d[i], b = (c.Max[i] - origin[i]) / d[i];
+                    float a = (min[i] - origin[i]) / d[i], b = (max[i] - origin[i]) / d[i];
                     enter = Math.Max(enter, Math.Min(a, b));
                     leave = Math.Min(leave, Math.Max(a, b));
                 }
