@@ -15,8 +15,9 @@ public class Country : MonoBehaviour
 
     private int selectNews;
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake runs before any Start, so the stats are loaded before ComputerManager.Start shows and
+    // saves them.
+    void Awake()
     {
         int[] countryStats = PlayerPrefsX.GetIntArray(transform.GetChild(1).GetChild(1).GetComponent<Text>().text);
 

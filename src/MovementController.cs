@@ -119,7 +119,7 @@ public class MovementController : MonoBehaviour
                                     hit.collider.gameObject.GetComponentInParent<PlebBehaviour>().TakeDamage(damage * 5);
                                 }
                             }
-                            else
+                            else if (!hit.collider.gameObject.GetComponentInParent<GuardBehaviour>().isDead)
                             {
                                 // A head on the pleb layer without a PlebBehaviour parent is
                                 // treated as a guard's.

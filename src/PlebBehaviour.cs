@@ -72,11 +72,12 @@ public class PlebBehaviour : MonoBehaviour
     {
         isDead = true;
 
-        // The capsule collider and root rigidbody are removed so the child rigidbodies fall freely
-        // as a ragdoll. The animator is disabled last so it stops driving the pose.
+        // The capsule collider, root rigidbody and agent are removed so the child rigidbodies fall
+        // freely as a ragdoll. The animator is disabled last so it stops driving the pose.
         GetComponent<CapsuleCollider>().enabled = false;
 
         Destroy(myRB);
+        Destroy(agent);
 
         Rigidbody[] parts = GetComponentsInChildren<Rigidbody>();
 

@@ -77,8 +77,11 @@ public class PoliticianBehaviour : MonoBehaviour
             }
         }
         // The vector points from the steering target back to this object, and only its normalized
-        // x and z reach the animator.
-        vel = transform.position - agent.steeringTarget;
+        // x and z reach the animator. It keeps its last value once Die has destroyed the agent.
+        if (agent != null)
+        {
+            vel = transform.position - agent.steeringTarget;
+        }
         anim.SetFloat("Hor",vel.normalized.x);
         anim.SetFloat("Vert",vel.normalized.z);
         

@@ -12,9 +12,8 @@ public class PolititianEscape : MonoBehaviour
         if (other.gameObject.GetComponentInParent<PoliticianBehaviour>())
         {
             Debug.Log("Polititian Escaped");
-            // Deactivates the collider's own object, which may be a child rather than the
-            // politician root.
-            other.gameObject.SetActive(false);
+            // Deactivates the politician root, even when the collider is on a child.
+            other.gameObject.GetComponentInParent<PoliticianBehaviour>().gameObject.SetActive(false);
             GameManager.instance.polititianEscaped = true;
         }
     }

@@ -51,6 +51,16 @@ public class GameTests
         Do("mission 1");
     }
 
+    /// <summary>What the action prints, the stand-in's messages of scripts that threw included.</summary>
+    static string Printed(System.Action action)
+    {
+        var console = new System.IO.StringWriter();
+        System.Console.SetOut(console);
+        action();
+        System.Console.SetOut(new System.IO.StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
+        return console.ToString();
+    }
+
     static bool Playing(string sound) => System.Array.Find(AudioManager.instance.sounds, s => s.name == sound).source.isPlaying;
 
     static int[] LeaderStats(Country c) => new[] { c.curroption, c.kindness, c.intimidation, c.knowledge };
@@ -159,6 +169,7 @@ public class GameTests
         Assert.True(politician.isDead);
         Assert.Equal(100 - 250, politician.health);
         Assert.True(politician.playerShot && Find<PlebBehaviour>().playerShot);
+        Assert.DoesNotContain("Exception", Printed(() => Do("wait 0.1")));
         Assert.All(Object.FindObjectsOfType<GuardBehaviour>(), g => Assert.True(g.playerShot));
         Do("move 0 -1 2");
         Assert.True(Shows("Success"));
@@ -188,6 +199,9 @@ public class GameTests
         PlebBehaviour pleb = Find<PlebBehaviour>();
         ShootAt(pleb);
         Assert.True(pleb.isDead);
+        Vector3 fallen = pleb.transform.position;
+        Do("wait 0.5");
+        Assert.Equal(fallen, pleb.transform.position);
         FieldOfView camera = Object.FindObjectsOfType<FieldOfView>().Single(f => f.CompareTag("Cameras"));
         camera.transform.rotation = Quaternion.LookRotation(new Vector3(0, 0, -1));
         ShootAt(camera, 0.4f);
@@ -209,10 +223,13 @@ public class GameTests
         Assert.True(Find<GuardBehaviour>().playerShot && Find<PoliticianBehaviour>().playerShot);
     }
 
-    [Fact]
-    public void AfterTheSpeechTheGuardsFollowTheLeaderWhoEscapesAndRunningAwayShowsTheRanAwayPanel()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void AfterTheSpeechTheGuardsFollowTheLeaderWhoEscapesAndRunningAwayShowsTheRanAwayPanel(bool onlyTheHeadCollides)
     {
         Mission(0, 5, 2, 0);
+        Find<PoliticianBehaviour>().GetComponent<CapsuleCollider>().enabled = !onlyTheHeadCollides;
         Do("wait 59.5");
         Assert.False(Playing("Cheers"));
         Do("wait 1");
@@ -287,11 +304,7 @@ public class GameTests
         Assert.True(Playing("song"));
         AudioManager.instance.Stop("song");
         Assert.False(Playing("song"));
-        var console = new System.IO.StringWriter();
-        System.Console.SetOut(console);
-        AudioManager.instance.Play("anthem");
-        System.Console.SetOut(new System.IO.StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
-        Assert.Contains("Sound: anthem not found!", console.ToString());
+        Assert.Contains("Sound: anthem not found!", Printed(() => AudioManager.instance.Play("anthem")));
         AudioManager.instance.Play("song");
         Assert.True(Playing("song"));
     }

@@ -56,6 +56,8 @@ public static class Scenes
     {
         Transform canvas = Make("Canvas", null).AddComponent<Canvas>().transform;
         Panel("Warning", canvas, "Start a mission? The day will be over.");
+        // Unity keeps no fixed order of Start between objects; here the computer starts first.
+        ComputerManager computer = Make("Computer", canvas).AddComponent<ComputerManager>();
         Sounds("song");
         foreach (string name in CountryNames)
         {
@@ -93,7 +95,6 @@ public static class Scenes
         {
             Make("Picture " + i, pictures).SetActive(false);
         }
-        ComputerManager computer = Make("Computer", canvas).AddComponent<ComputerManager>();
         computer.daysText = Label("Days", canvas);
         computer.gameOver = Panel("Game over", canvas, "Game over: the days are up.");
     }

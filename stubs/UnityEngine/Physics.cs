@@ -1,6 +1,7 @@
 // Stand-in for Unity: colliders as axis-aligned boxes around their object's position, rays and
 // spheres cast against them, rigid bodies that drift and slow down, and a NavMeshAgent that walks
-// straight to its destination, up to its stopping distance (no nav mesh). Engine.Frame moves them.
+// straight to its destination, up to its stopping distance (no nav mesh), and throws once destroyed, as
+// Unity does. Engine.Frame moves them.
 using System;
 using System.Linq;
 
@@ -147,15 +148,17 @@ namespace UnityEngine.AI
 
         public Vector3 destination
         {
-            get => hasPath ? target : transform.position;
+            get => Live.hasPath ? target : transform.position;
             set
             {
-                target = value;
+                Live.target = value;
                 hasPath = true;
             }
         }
 
         public Vector3 steeringTarget => destination;
+
+        NavMeshAgent Live => destroyed ? throw new InvalidOperationException("The NavMeshAgent has been destroyed but is still used.") : this;
 
         internal void Walk(float deltaTime)
         {
