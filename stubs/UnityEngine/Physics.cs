@@ -1,7 +1,7 @@
 // Stand-in for Unity: colliders as axis-aligned boxes around their object's position, rays and
 // spheres cast against them, rigid bodies that drift and slow down, and a NavMeshAgent that walks
-// straight to its destination, up to its stopping distance (no nav mesh), and throws once destroyed, as
-// Unity does. Engine.Frame moves them.
+// straight to its destination, up to its stopping distance (no nav mesh), and throws once destroyed,
+// as Unity does. Engine.Frame moves them.
 using System;
 using System.Linq;
 
