@@ -100,7 +100,7 @@ public class ComputerManager : MonoBehaviour
 
         foreach (var i in countries)
         {
-            i.GetComponent<Country>().NextDayStats();                        
+            i.NextDayStats();
             UpdateCountryStats(i.transform.GetChild(1).gameObject);
         }
 
