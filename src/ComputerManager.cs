@@ -55,15 +55,15 @@ public class ComputerManager : MonoBehaviour
         warningPannel.SetActive(false);
     }
 
-    public void SelectCountry(GameObject country)
+    public void SelectCountry(GameObject countryPanel)
     {
-        country.SetActive(true);
-        UpdateCountryStats(country);
+        countryPanel.SetActive(true);
+        UpdateCountryStats(countryPanel);
     }
 
-    public void CloseCountry(GameObject country)
+    public void CloseCountry(GameObject countryPanel)
     {
-        country.SetActive(false);
+        countryPanel.SetActive(false);
     }
 
     public void StartMission(GameObject country)
@@ -83,14 +83,14 @@ public class ComputerManager : MonoBehaviour
         PlayerPrefs.SetString("CountryName" , country.transform.GetChild(1).GetChild(1).GetComponent<Text>().text + "polititian");
     }
 
-    public void UpdateCountryStats(GameObject country)
+    public void UpdateCountryStats(GameObject countryPanel)
     {
 
         for (int i = 0; i < 4; i ++)
         {
             // Child 0 of the panel must hold four Text fields in GetStats order (economy, disease,
             // crime, happiness). The panel's parent must carry the Country.
-            country.transform.GetChild(0).GetChild(i).GetComponent<Text>().text = country.transform.parent.GetComponent<Country>().GetStats()[i].ToString();
+            countryPanel.transform.GetChild(0).GetChild(i).GetComponent<Text>().text = countryPanel.transform.parent.GetComponent<Country>().GetStats()[i].ToString();
         }
     }
 
